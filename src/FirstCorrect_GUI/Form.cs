@@ -116,6 +116,13 @@ namespace FirstCorrect_GUI
 
         private void add_log(string s) 
         {
+            // Under Mono a worker thread that scrolls the list can hang the X11 driver, so the
+            // list is updated on the UI thread once the window is shown.
+            if (listBox.InvokeRequired)
+            {
+                listBox.BeginInvoke(new Action<string>(add_log), s);
+                return;
+            }
             // Each call adds two lines, a timestamp and the message. Once the list passes 1024
             // lines it is cleared completely.
             if (listBox.Items.Count > 1024)
@@ -158,7 +165,9 @@ namespace FirstCorrect_GUI
                         
                 }
             }
-            catch (Exception) 
+            // Only the conversion's failures (FormatException, OverflowException) are
+            // SystemExceptions; the range messages above pass through.
+            catch (SystemException) 
             {
                 if (language == 0)
                 {
@@ -518,7 +527,8 @@ namespace FirstCorrect_GUI
             add_stamp("./data/global_calib.json");
 
             Bitmap bmp_preview = new Bitmap("./data/preview.jpg");
-            pictureBox.BackgroundImage = bmp_preview;
+            // Shows a copy, as bmp_preview is disposed below.
+            pictureBox.BackgroundImage = new Bitmap(bmp_preview);
 
             add_log("Generate OK!");
             bmp_preview.Dispose();
@@ -536,6 +546,7 @@ namespace FirstCorrect_GUI
                 Directory.Delete(path, true);
             }
             Directory.CreateDirectory(path);
+            File.Copy("./data/global_calib.json", file1);
       
             add_log("压缩文件...");
             string zip_file = "./data/global_calib.zip";
@@ -637,7 +648,8 @@ namespace FirstCorrect_GUI
                 else if (button == button_reset) reset_file();
                 else if (button == button_upload_file) upload_file();
 
-                button.BackColor = Color.Green;
+                // upload() greys the step buttons, its own too, to mark the run as finished.
+                if (button.BackColor != Color.LightGray) button.BackColor = Color.Green;
                 button.Text = text;
             }
             catch (Exception ex)
