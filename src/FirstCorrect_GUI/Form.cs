@@ -117,10 +117,11 @@ namespace FirstCorrect_GUI
         private void add_log(string s) 
         {
             // Under Mono a worker thread that scrolls the list can hang the X11 driver, so the
-            // list is updated on the UI thread once the window is shown.
+            // list is updated on the UI thread once the window is shown. The worker waits for it,
+            // as the scroll also hangs while the worker's own message box is open.
             if (listBox.InvokeRequired)
             {
-                listBox.BeginInvoke(new Action<string>(add_log), s);
+                listBox.Invoke(new Action<string>(add_log), s);
                 return;
             }
             // Each call adds two lines, a timestamp and the message. Once the list passes 1024
