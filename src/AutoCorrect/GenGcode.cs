@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 
 namespace AutoCorrect
 {
@@ -76,18 +77,18 @@ namespace AutoCorrect
         /// </summary>
         private static string gcode_nine_point(string F, string S, Point p)
         {
-            var gcode = string.Format("G0 X{0:0} Y{1:0}\n", p.X - 20, p.Y - 10);
+            var gcode = string.Format(CultureInfo.InvariantCulture, "G0 X{0:0} Y{1:0}\n", p.X - 20, p.Y - 10);
 
             for (int y = p.Y - 10; y <= p.Y + 10; y += 10)
             {
-                gcode += string.Format("G0 Y{0:0.0000}\n", (float)y);
+                gcode += string.Format(CultureInfo.InvariantCulture, "G0 Y{0:0.0000}\n", (float)y);
                 for (int x = p.X - 10; x <= p.X + 10; x += 10)
                 {
                     var m = 1.0f;
                     // Each dash moves to x-1 at S0 and then burns to x+1 at power S, so every mark
                     // is centred on its grid position.
-                    gcode += string.Format("G1 X{0:0.0000} S{1:0}\n", x - m, 0);
-                    gcode += string.Format("G1 X{0:0.0000} S{1:0}\n", x + m, S);
+                    gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x - m, 0);
+                    gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x + m, S);
                 }
             }
             return gcode;
@@ -109,7 +110,7 @@ namespace AutoCorrect
             // Both bounds are inclusive; a rect of X=0, Width=20 gives marks at x = 0, 10 and 20.
             for (int y = rect.Y; y <= rect.Y + rect.Height; y += 10)
             {
-                gcode += string.Format("G0 Y{0:0.0000}\n", (float)y);
+                gcode += string.Format(CultureInfo.InvariantCulture, "G0 Y{0:0.0000}\n", (float)y);
                 if (flag)
                 {
                     for (int x = rect.X; x <= rect.X + rect.Width; x += 10)
@@ -118,19 +119,19 @@ namespace AutoCorrect
                         // which makes them stand out; this only happens when the grid actually
                         // hits those values.
                         var m = (y == 150 && (x == 130 || x == 130 + 170 || x == 130 + 170 * 2)) ? 4.0f : 1.0f;
-                        gcode += string.Format("G1 X{0:0.0000} S{1:0}\n", x - m, 0);
-                        gcode += string.Format("G1 X{0:0.0000} S{1:0}\n", x + m, S);
+                        gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x - m, 0);
+                        gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x + m, S);
                     }
                 }
                 else
                 {
-                    for (int x = rect.X + rect.Width; x >= rect.X; x -= 10)
+                    for (int x = rect.X + rect.Width / 10 * 10; x >= rect.X; x -= 10)
                     {
                         var m = (y == 150 && (x == 130 || x == 130 + 170 || x == 130 + 170 * 2)) ? 4.0f : 1.0f;
                         // In reverse rows the unlit move and the burn swap sides, so each dash is
                         // still drawn in the current travel direction.
-                        gcode += string.Format("G1 X{0:0.0000} S{1:0}\n", x + m, 0);
-                        gcode += string.Format("G1 X{0:0.0000} S{1:0}\n", x - m, S);
+                        gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x + m, 0);
+                        gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x - m, S);
                     }
                 }
                 flag = !flag;
@@ -142,7 +143,7 @@ namespace AutoCorrect
         {
             // The minus sign is part of the format string, so positive seed coordinates come out
             // as negative machine coordinates.
-            var gcode = string.Format("G0 X-{0:0} Y-{1:0} F15000\n", seed.X, seed.Y);
+            var gcode = string.Format(CultureInfo.InvariantCulture, "G0 X-{0:0} Y-{1:0} F15000\n", seed.X, seed.Y);
 
             var r = 1.0f;
             // Traces a radius-1 circle in 0.1 rad steps; 63 steps reach 6.2 rad, just short of a
@@ -151,7 +152,7 @@ namespace AutoCorrect
             {
                 var x = seed.X + r * (float)Math.Cos(theta);
                 var y = seed.Y + r * (float)Math.Sin(theta);
-                gcode += string.Format("G1 X-{0:0.0000} Y-{1:0.0000} F400 S1000\n", x, y);
+                gcode += string.Format(CultureInfo.InvariantCulture, "G1 X-{0:0.0000} Y-{1:0.0000} F400 S1000\n", x, y);
             }
             return gcode;
         }
@@ -165,10 +166,10 @@ namespace AutoCorrect
             var gcode = string.Format("\n");
             for (int i = 0; i < path.Length; i++)
             {
-                gcode += string.Format("G0 X{0:0.0000} Y{1:0.0000}\n", path[i][0].X, path[i][0].Y);
+                gcode += string.Format(CultureInfo.InvariantCulture, "G0 X{0:0.0000} Y{1:0.0000}\n", path[i][0].X, path[i][0].Y);
                 for (int j = 1; j < path[i].Length; j++)
                 {
-                    gcode += string.Format("G1 X{0:0.0000} Y{1:0.0000}\n", path[i][j].X, path[i][j].Y);
+                    gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} Y{1:0.0000}\n", path[i][j].X, path[i][j].Y);
                 }
             }
 

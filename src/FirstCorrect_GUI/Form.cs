@@ -214,7 +214,7 @@ namespace FirstCorrect_GUI
                     map_w = br.ReadInt32();
                     map_h = br.ReadInt32();
 
-                    map = new PointF[map_w, map_w];
+                    map = new PointF[map_w, map_h];
                     for (int i = 0; i < map_w; ++i)
                     {
                         for (int j = 0; j < map_h; ++j)
@@ -223,7 +223,7 @@ namespace FirstCorrect_GUI
                             map[i, j].Y = br.ReadSingle();
                         }
                     }
-                    fit = new PointF[map_w, map_w];
+                    fit = new PointF[map_w, map_h];
                     for (int i = 0; i < map_w; ++i)
                     {
                         for (int j = 0; j < map_h; ++j)
@@ -369,7 +369,7 @@ namespace FirstCorrect_GUI
             PointF[,] map = null;
             PointF[,] fit = null;
             if (read_one_calib(one_calib_file, ref map, ref fit))
-                return generate_preview(bk, map, fit, ref yellow_num, ref orange_num, ref red_num);
+                using (bk) return generate_preview(bk, map, fit, ref yellow_num, ref orange_num, ref red_num);
             bk.Dispose();
 
             return null;
@@ -382,8 +382,8 @@ namespace FirstCorrect_GUI
         {
             try
             {                
-                StreamReader sr = new StreamReader(filename);
-                dynamic jo = JsonConvert.DeserializeObject<dynamic>(sr.ReadToEnd());
+                dynamic jo;
+                using (StreamReader sr = new StreamReader(filename)) jo = JsonConvert.DeserializeObject<dynamic>(sr.ReadToEnd());
                 // These keys are added, or overwritten if present. The time is local, at second
                 // precision.
                 jo["calib_time"] = DateTime.Now.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
@@ -393,16 +393,13 @@ namespace FirstCorrect_GUI
                 jo["mech_mac"] = Laserbox.get_mac().TrimEnd('\n');
                 jo["firm_version"] = Laserbox.get_firm_version().Replace(" ","").Replace("\n","");
 
-                // The reader must be closed before WriteAllText, because the file is still open
-                // until then.
-                sr.Close();
-
                 string json = JsonConvert.SerializeObject(jo, Formatting.Indented);
                 File.WriteAllText(filename, json);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message + "\r\n" + ex.StackTrace);
+                throw;
             }
         }
 
@@ -437,6 +434,7 @@ namespace FirstCorrect_GUI
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message + "\r\n" + ex.StackTrace);
+                throw;
             }
         }
 

@@ -109,9 +109,8 @@ namespace FirstCorrect_GUI
         {
             var oc = new OneCalib();
             oc.thick = thick;
-            // The read result is ignored, so a file that fails to load still adds an entry with
-            // null or stale grids.
-            read_one_calib(one_calib_file, ref oc.map, ref oc.fit);
+            // A file that fails to load adds no entry; read_one_calib has shown the error.
+            if (!read_one_calib(one_calib_file, ref oc.map, ref oc.fit)) return;
             var bm = new Bitmap(src_png);
             // The photo is copied before the source is disposed, so the PNG file is not left
             // locked.
@@ -223,11 +222,12 @@ namespace FirstCorrect_GUI
                                 }
                             }
 
-                            var ubm = new UNIBitmap(m_data[i].bm);
-                            bw.Write(ubm.w);
-                            bw.Write(ubm.h);
-                            bw.Write(ubm.data);
-                            ubm.Dispose();
+                            using (var ubm = new UNIBitmap(m_data[i].bm))
+                            {
+                                bw.Write(ubm.w);
+                                bw.Write(ubm.h);
+                                bw.Write(ubm.data);
+                            }
                         }
 
                     }
@@ -284,7 +284,7 @@ namespace FirstCorrect_GUI
                             var ubm = new UNIBitmap(oc.bm);
                             // Pixels are read into the locked buffer; Dispose then copies them
                             // into the new bitmap.
-                            br.Read(ubm.data, 0, ubm.data.Length);
+                            if (br.Read(ubm.data, 0, ubm.data.Length) < ubm.data.Length) throw new EndOfStreamException();
                             ubm.Dispose();
 
                             m_data.Add(oc);
@@ -349,15 +349,14 @@ namespace FirstCorrect_GUI
 
         public bool write_global_calib_json(ref JObject json)
         {
-            // Fixed image and grid sizes; thick_num stays 1 even when more than one set is listed
-            // below.
+            // Fixed image and grid sizes; thick_num counts the sets listed below.
             json.Add(new JProperty("image_src_w", 4656));
             json.Add(new JProperty("image_src_h", 3496));
             json.Add(new JProperty("image_dst_w", 2440));
             json.Add(new JProperty("image_dst_h", 1220));
             json.Add(new JProperty("grid_num_w", 62));
             json.Add(new JProperty("grid_num_h", 32));
-            json.Add(new JProperty("thick_num", 1));
+            json.Add(new JProperty("thick_num", m_data.Count));
 
             for (int i = 0; i < m_data.Count; ++i)
             {

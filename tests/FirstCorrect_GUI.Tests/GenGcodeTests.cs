@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using AutoCorrect;
 using Xunit;
 
@@ -29,6 +31,24 @@ namespace FirstCorrect_GUI.Tests
             Assert.Contains("G1 X119.0000 S0\nG1 X121.0000 S1000\nG1 X126.0000 S0\nG1 X134.0000 S1000\nG1 X139.0000 S0\n", gcode);
             Assert.Contains("G1 X296.0000 S0\nG1 X304.0000 S1000\n", gcode);
             Assert.Contains("G1 X466.0000 S0\nG1 X474.0000 S1000\nG1 X479.0000 S0\n", gcode);
+        }
+
+        [Fact]
+        public void generate_puts_reverse_rows_on_the_forward_columns_in_any_locale()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string gcode = GenGcode.generate("5", "3000", "1000", new Rectangle(0, 0, 25, 10));
+
+                Assert.Contains("G0 Y10.0000\nG1 X21.0000 S0\nG1 X19.0000 S1000\nG1 X11.0000 S0\nG1 X9.0000 S1000\nG1 X1.0000 S0\nG1 X-1.0000 S1000\nM4 S0\n", gcode);
+                Assert.DoesNotContain(",0000", gcode);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
