@@ -27,7 +27,7 @@ namespace AutoCorrect
         /// </summary>
         private static string gcode_head(string Z, string F, string S)
         {        
-            return string.Format("G0 X30 Y30\n") +                              
+            return "G0 X30 Y30\n" +                              
                    string.Format("G0 Z{0}\n", Z) +
                    "standard\n" +
                    "M34 S0\n" +
@@ -52,7 +52,7 @@ namespace AutoCorrect
         {
             // Power is switched off before the end marker and again after it, then the tool parks;
             // this runs after the last scan line.
-            return string.Format("M4 S0\n") +
+            return "M4 S0\n" +
                         "(engrave end)\n" +
                         "M4 S0\n" +
                         "G4 P0.1\n" +
@@ -63,7 +63,7 @@ namespace AutoCorrect
 
         private static string gcode_four_position(string F, string S)
         {
-            var gcode = string.Format("\n");
+            var gcode = "\n";
             gcode += gcode_nine_point(F, S, new Point(60, 30));
             gcode += gcode_nine_point(F, S, new Point(530, 30));
             gcode += gcode_nine_point(F, S, new Point(60, 280));
@@ -81,7 +81,7 @@ namespace AutoCorrect
 
             for (int y = p.Y - 10; y <= p.Y + 10; y += 10)
             {
-                gcode += string.Format(CultureInfo.InvariantCulture, "G0 Y{0:0.0000}\n", (float)y);
+                gcode += string.Format(CultureInfo.InvariantCulture, "G0 Y{0:0.0000}\n", y);
                 for (int x = p.X - 10; x <= p.X + 10; x += 10)
                 {
                     var m = 1.0f;
@@ -105,13 +105,13 @@ namespace AutoCorrect
         /// </summary>
         private static string gcode_scan(string F, string S, Rectangle rect)
         {
-            var flag = true;
-            var gcode = string.Format("\n");
+            var left_to_right = true;
+            var gcode = "\n";
             // Both bounds are inclusive; a rect of X=0, Width=20 gives marks at x = 0, 10 and 20.
             for (int y = rect.Y; y <= rect.Y + rect.Height; y += 10)
             {
-                gcode += string.Format(CultureInfo.InvariantCulture, "G0 Y{0:0.0000}\n", (float)y);
-                if (flag)
+                gcode += string.Format(CultureInfo.InvariantCulture, "G0 Y{0:0.0000}\n", y);
+                if (left_to_right)
                 {
                     for (int x = rect.X; x <= rect.X + rect.Width; x += 10)
                     {
@@ -134,7 +134,7 @@ namespace AutoCorrect
                         gcode += string.Format(CultureInfo.InvariantCulture, "G1 X{0:0.0000} S{1:0}\n", x - m, S);
                     }
                 }
-                flag = !flag;
+                left_to_right = !left_to_right;
             }
             return gcode;
         }
@@ -163,7 +163,7 @@ namespace AutoCorrect
         /// </summary>
         private static string gcode_process(string F, string S, PointF[][] path)
         {
-            var gcode = string.Format("\n");
+            var gcode = "\n";
             for (int i = 0; i < path.Length; i++)
             {
                 gcode += string.Format(CultureInfo.InvariantCulture, "G0 X{0:0.0000} Y{1:0.0000}\n", path[i][0].X, path[i][0].Y);
