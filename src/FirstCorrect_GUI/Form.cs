@@ -458,13 +458,13 @@ namespace FirstCorrect_GUI
         
 
             string feed_val = textBox_F.Text;
-            string power_val = textBox_Z.Text;
-            string print_val = "1000";
+            string z_val = textBox_Z.Text;
+            string power_val = "1000";
 
             check_value(textBox_Z.Text, 0, 25);     
             check_value(textBox_F.Text, 1, 20000);
 
-            Laserbox.start_process(AutoCorrect.GenGcode.generate(power_val, feed_val, print_val, new Rectangle(50,10,500,280)));      //设置加工数据
+            Laserbox.start_process(AutoCorrect.GenGcode.generate(z_val, feed_val, power_val, new Rectangle(50,10,500,280)));      //设置加工数据
            
             // Blocks this worker thread, not the UI, for 5 s before the start is logged.
             System.Threading.Thread.Sleep(5000);                        //延时5秒
