@@ -12,10 +12,10 @@ namespace FirstCorrect_GUI
     public partial class Form : System.Windows.Forms.Form
     {
         /// <summary>
-        /// Selects message text: 0 for Chinese, 1 for English. It starts at 1 to match the English
-        /// resources loaded in the constructor.
+        /// Selects message text. It starts at English to match the English resources loaded in the
+        /// constructor.
         /// </summary>
-        int language = 1;
+        lang language = lang.English;
         DataManager m_data_manager = new DataManager();
 
         /// <summary>
@@ -155,11 +155,11 @@ namespace FirstCorrect_GUI
                 double val = Convert.ToDouble(s);
                 if (val > MX || val < MN)
                 {
-                    if (language == 0)
+                    if (language == lang.Chinese)
                     {
                         throw new Exception("输入数值过大或过小！");
                     }
-                    else if (language == 1)
+                    else if (language == lang.English)
                     {
                         throw new Exception("The value entered is too large or small!");
                     }
@@ -170,11 +170,11 @@ namespace FirstCorrect_GUI
             // SystemExceptions; the range messages above pass through.
             catch (SystemException) 
             {
-                if (language == 0)
+                if (language == lang.Chinese)
                 {
                     throw new Exception("输入数值不正确！");
                 }
-                else if (language == 1)
+                else if (language == lang.English)
                 {
                     throw new Exception("The value entered is incorrect!");
                 }
@@ -513,11 +513,11 @@ namespace FirstCorrect_GUI
             process.WaitForExit();
             if (process.ExitCode < 0)
             {
-                if (language == 0)
+                if (language == lang.Chinese)
                 {
                     throw new Exception("生成矫正文件时出现错误，请把data文件夹发给开发人员进行调试！");
                 }
-                else if (language == 1)
+                else if (language == lang.English)
                 {
                     throw new Exception("An error occurs during calibration file generation. Please send the data folder to the developer for commissioning.");
                 }
@@ -575,11 +575,11 @@ namespace FirstCorrect_GUI
 
             Bitmap bmp_preview = new Bitmap("./data/global_correct.png");
             pictureBox.BackgroundImage = bmp_preview;
-            if (language == 0)
+            if (language == lang.Chinese)
             {
                 MessageBox.Show("上传校准数据完成！\n请关闭本软件！\n");
             }
-            else if (language == 1)
+            else if (language == lang.English)
             {
                 MessageBox.Show("Calibration completed! \nPlease exit the calibration tool.\n");
             }
@@ -653,22 +653,21 @@ namespace FirstCorrect_GUI
             }
             catch (Exception ex)
             {
-                // language 0 is Chinese and 1 is English. Any other value shows no alert.
-                if (language == 0)
+                if (language == lang.Chinese)
                 {
                     alert("程序运行异常:" + ex.Message);
                 }
-                else if (language == 1) 
+                else if (language == lang.English) 
                 {
                     alert("Error:" + ex.Message);
                 }
 
                 add_log(ex.ToString());
-                if (language == 0)
+                if (language == lang.Chinese)
                 {
                     MessageBox.Show("出现错误，请重新校准！");
                 }
-                else if (language == 1)
+                else if (language == lang.English)
                 {
                     MessageBox.Show("Errors occur. Please perform the calibration again.");
                 }
@@ -690,13 +689,13 @@ namespace FirstCorrect_GUI
 
         private void button_chinese_Click(object sender, EventArgs e)
         {
-            language = 0;
+            language = lang.Chinese;
             LoadLanguage(this, lang.Chinese);
         }
 
         private void button_english_Click(object sender, EventArgs e)
         {
-            language = 1;
+            language = lang.English;
             LoadLanguage(this, lang.English);
         }
 
