@@ -386,7 +386,7 @@ namespace FirstCorrect_GUI
                 using (StreamReader sr = new StreamReader(filename)) jo = JsonConvert.DeserializeObject<dynamic>(sr.ReadToEnd());
                 // These keys are added, or overwritten if present. The time is local, at second
                 // precision.
-                jo["calib_time"] = DateTime.Now.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+                jo["calib_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 jo["calib_software"] = this.Text;
                 // Only trailing newlines are cut here. Firmware text has every space and newline
                 // removed.
@@ -421,7 +421,7 @@ namespace FirstCorrect_GUI
                 jo.Add(new JProperty("version", 1));
                 jo.Add(new JProperty("calib_mech", "P2"));
                 jo.Add(new JProperty("calib_type", "SecondCorrect"));
-                jo.Add(new JProperty("calib_time", DateTime.Now.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss")));
+                jo.Add(new JProperty("calib_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
                 jo.Add(new JProperty("calib_software", this.Text));
                 jo.Add(new JProperty("mech_mac", Laserbox.get_mac().TrimEnd('\n')));
                 jo.Add(new JProperty("firm_version", Laserbox.get_firm_version().Replace(" ", "").Replace("\n", "")));
@@ -474,7 +474,7 @@ namespace FirstCorrect_GUI
 
         private void snapshot()
         {
-            add_log(("Snapshot ..."));
+            add_log("Snapshot ...");
             check_value(textBox_exposure.Text, 1, 1000);
             Laserbox.set_exposure(textBox_exposure.Text);
             // Pause between setting the exposure and taking the capture.
@@ -492,14 +492,14 @@ namespace FirstCorrect_GUI
             Directory.CreateDirectory("./data/");
             bmp.Save("./data/src.png");
 
-            add_log(("Snapshot OK!"));
+            add_log("Snapshot OK!");
         }
 
         private void download_file()
         {
-            add_log(("Download ..."));
+            add_log("Download ...");
             Laserbox.http_download_file("global_calib.json", "./data/src_calib.json");
-            add_log(("Download ok"));
+            add_log("Download ok");
         }
 
         private void generate()
@@ -539,13 +539,12 @@ namespace FirstCorrect_GUI
 
             add_log("写数据...");
             string path = "./data/zip/";
-            string file1 = path + "global_calib.json";              
             if (Directory.Exists(path))
             {
                 Directory.Delete(path, true);
             }
             Directory.CreateDirectory(path);
-            File.Copy("./data/global_calib.json", file1);
+            File.Copy("./data/global_calib.json", path + "global_calib.json");
       
             add_log("压缩文件...");
             string zip_file = "./data/global_calib.zip";
@@ -617,7 +616,7 @@ namespace FirstCorrect_GUI
 
         private void timer_Tick(object sender, EventArgs e)
         {
-            label_time.Text = DateTime.Now.ToLocalTime().ToString("HH:mm:ss");
+            label_time.Text = DateTime.Now.ToString("HH:mm:ss");
         }
 
 
