@@ -472,16 +472,14 @@ namespace FirstCorrect_GUI
             gp.SmoothingMode = SmoothingMode.AntiAlias;
             Pen pen = new Pen(Color.Blue, 2);
 
-            // Here y walks the first dimension (width) and x the second, matching the [x, y]
-            // layout even though the names are swapped.
-            for (int y = 0; y < map_w - 1; ++y)
+            for (int x = 0; x < map_w - 1; ++x)
             {
-                for (int x = 0; x < map_h - 1; ++x)
+                for (int y = 0; y < map_h - 1; ++y)
                 {
-                    var pt = map[y, x];
-                    var pt2 = map[y + 1, x];
-                    var pt3 = map[y, x + 1];
-                    var pt4 = map[y + 1, x + 1];
+                    var pt = map[x, y];
+                    var pt2 = map[x + 1, y];
+                    var pt3 = map[x, y + 1];
+                    var pt4 = map[x + 1, y + 1];
                     gp.DrawLine(pen, pt, pt2);
                     gp.DrawLine(pen, pt, pt3);
                     gp.DrawLine(pen, pt2, pt4);
@@ -490,14 +488,14 @@ namespace FirstCorrect_GUI
             }
 
             pen.Color = Color.Red;
-            for (int y = 0; y < map_w - 1; ++y)
+            for (int x = 0; x < map_w - 1; ++x)
             {
-                for (int x = 0; x < map_h - 1; ++x)
+                for (int y = 0; y < map_h - 1; ++y)
                 {
-                    var pt = fit[y, x];
-                    var pt2 = fit[y + 1, x];
-                    var pt3 = fit[y, x + 1];
-                    var pt4 = fit[y + 1, x + 1];
+                    var pt = fit[x, y];
+                    var pt2 = fit[x + 1, y];
+                    var pt3 = fit[x, y + 1];
+                    var pt4 = fit[x + 1, y + 1];
                     gp.DrawLine(pen, pt, pt2);
                     gp.DrawLine(pen, pt, pt3);
                     gp.DrawLine(pen, pt2, pt4);
@@ -506,15 +504,15 @@ namespace FirstCorrect_GUI
             }
 
             pen.Width = 4;
-            for (int y = 1; y < map_w - 1; ++y)
+            for (int x = 1; x < map_w - 1; ++x)
             {
-                for (int x = 1; x < map_h - 1; ++x)
+                for (int y = 1; y < map_h - 1; ++y)
                 {
-                    if (EP[y, x] < 1.0f)
+                    if (EP[x, y] < 1.0f)
                     {
                         pen.Color = Color.Green;
                     }
-                    else if (EP[y, x] < 2.0f)
+                    else if (EP[x, y] < 2.0f)
                     {
                         pen.Color = Color.Yellow;
                     }
@@ -523,7 +521,7 @@ namespace FirstCorrect_GUI
                         pen.Color = Color.Red;
                     }
 
-                    var pt = map[y, x];
+                    var pt = map[x, y];
                     gp.DrawEllipse(pen, pt.X - 20, pt.Y - 20, 40, 40);
                 }
             }
